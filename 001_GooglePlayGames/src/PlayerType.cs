@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// None is 0, so an unset field of this type reads as None.
+/// </summary>
+public enum PlayerType {
+	None,
+	Npc,
+	My,
+}
