@@ -337,7 +337,7 @@ public class BattleSceneController : MonoBehaviour
 		mMotionController.NPCStartMotion();
 
 		// 出現モーション効果音開始
-		SoundPlayer.instance.playSE(SoundPlayer.SeName.Appear);
+		Singleton<SoundPlayer>.instance.playSE(SoundPlayer.SeName.Appear);
 	}
 
 	void OnApplicationPause (bool pauseStatus) 
@@ -470,9 +470,9 @@ public class BattleSceneController : MonoBehaviour
 
 	// プレイヤーアクション処理
 	public void DoAction(PlayerAction action){
-		// NONE actions are dropped, so scoring, beat display and player motion only react to real
+		// None actions are dropped, so scoring, beat display and player motion only react to real
 		// inputs.
-		if(action != PlayerAction.NONE ){
+		if(action != PlayerAction.None ){
 			mScoringController.DoAction ( action );
 			mGuiBeatController.DoAction( action );
 			mMotionController.PlayerMotion( action );
@@ -489,7 +489,7 @@ public class BattleSceneController : MonoBehaviour
 			mAd.Destroy();
 		}
 
-		SoundPlayer.instance.playSE(SoundPlayer.SeName.Select);
+		Singleton<SoundPlayer>.instance.playSE(SoundPlayer.SeName.Select);
 		
 		mLoadingPanel.transform.localPosition = Vector3.zero;
 		mLoadingPanel.GetComponent<Animator>().SetTrigger("OnLoadingToTop");
@@ -500,7 +500,7 @@ public class BattleSceneController : MonoBehaviour
 			mAd.Destroy();
 		}
 
-		SoundPlayer.instance.playSE(SoundPlayer.SeName.Select);
+		Singleton<SoundPlayer>.instance.playSE(SoundPlayer.SeName.Select);
 		
 		// The int overload excludes the upper bound, so random is 1 to 9 and the interstitial is
 		// shown with odds of 2 in 9, and only if it has loaded.

@@ -109,7 +109,7 @@ public class GuiBeatSeekInstruct : MonoBehaviour {
 			if (d < mActionStartTime) {
 				// 矢印を始めて表示する
 				if (mMode != Mode.Move) {
-					if (mBeatAction.mPlayerDifficultyAction == PlayerDifficultyAction.Hide) {
+					if (mBeatAction.mPlayerDifficultyAction == PlayerDifficultyAction.Question) {
 						mMoveMode = MoveMode.Question;
 						SetImageSource (PlayerAction.Question);
 					}else if(mBeatAction.mPlayerDifficultyAction == PlayerDifficultyAction.Rotation) {

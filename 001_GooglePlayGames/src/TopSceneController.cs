@@ -50,6 +50,7 @@ public class TopSceneController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		Singleton<SoundPlayer>.instance.Update ();
 		
 		// Initialize copies the stored mode into mMode, so it runs once unless that stored mode is
 		// Initialize itself.
