@@ -93,6 +93,16 @@ namespace UnityEngine {
 			return null;
 		}
 
+		public T[] GetComponents<T> () where T : Component {
+			List<T> found = new List<T> ();
+			foreach (Component c in mComponents) {
+				if (c is T) {
+					found.Add ((T)c);
+				}
+			}
+			return found.ToArray ();
+		}
+
 		public T GetComponentInChildren<T> () where T : Component {
 			T c = GetComponent<T> ();
 			for (int i = 0; c == null && i < transform.childCount; i++) {
