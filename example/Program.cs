@@ -11,13 +11,21 @@ public static class Program {
 
 	public static void Main (string[] args) {
 		Scenes.Setup ();
-		Engine.LoadScene (args.Length > 0 ? args [0] : "TopScene");
+		Load (args.Length > 0 ? args [0] : "TopScene");
 		string line;
 		while (!Engine.quitRequested && (line = Console.ReadLine ()) != null) {
 			if (!Run (line)) {
 				break;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Loads a scene and runs its first frame, before any input.
+	/// </summary>
+	public static void Load (string scene) {
+		Engine.LoadScene (scene);
+		Frames (1);
 	}
 
 	public static void Frames (int count) {

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI: Button, Image, Slider and Text. Nothing is drawn; the host presses
-// buttons and moves sliders through onClick and value.
+// buttons and moves sliders through onClick and value. A listener's exception is printed, as Unity
+// logs it.
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +19,11 @@ namespace UnityEngine.UI {
 
 			public void Invoke () {
 				foreach (Action call in mListeners) {
-					call ();
+					try {
+						call ();
+					} catch (Exception e) {
+						Console.Error.WriteLine (e);
+					}
 				}
 			}
 		}
@@ -61,7 +66,11 @@ namespace UnityEngine.UI {
 
 			public void Invoke (float value) {
 				foreach (Action<float> call in mListeners) {
-					call (value);
+					try {
+						call (value);
+					} catch (Exception e) {
+						Console.Error.WriteLine (e);
+					}
 				}
 			}
 		}

@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the example's scenes on a fresh engine, with PlayerPrefs in a temporary file, and keeps
+/// what the game prints.
+/// </summary>
+public class Host : IDisposable {
+	protected StringWriter mOut = new StringWriter ();
+	private TextWriter mStdout = Console.Out;
+	private TextWriter mStderr = Console.Error;
+	protected string mPrefsFile = Path.GetTempFileName ();
+
+	public Host () {
+		File.Delete (mPrefsFile);
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", mPrefsFile);
+		Environment.SetEnvironmentVariable ("RANDOM_SEED", "1");
+		Environment.SetEnvironmentVariable ("RINGER_MODE", null);
+		typeof (Singleton<SoundPlayer>).GetField ("obj", BindingFlags.NonPublic | BindingFlags.Static).SetValue (null, null);
+		Console.SetOut (mOut);
+		Console.SetError (mOut);
+		Scenes.Setup ();
+	}
+
+	public virtual void Dispose () {
+		Console.SetOut (mStdout);
+		Console.SetError (mStderr);
+		File.Delete (mPrefsFile);
+	}
+
+	protected string Output {
+		get { return mOut.ToString (); }
+	}
+
+	protected void Load (string scene) {
+		Program.Load (scene);
+	}
+
+	protected void Run (params string[] commands) {
+		foreach (string command in commands) {
+			Program.Run (command);
+		}
+	}
+
+	protected static T Find<T> (string path) where T : Component {
+		return Program.FindPath (path).GetComponent<T> ();
+	}
+
+	protected static BattleMusicController Music {
+		get { return Find<BattleMusicController> ("MusicController"); }
+	}
+
+	protected static BattleScoringController Scoring {
+		get { return Find<BattleScoringController> ("ScoringController"); }
+	}
+
+	/// <summary>
+	/// From the title to a battle whose song has just started.
+	/// </summary>
+	protected void StartBattle (int stage, int difficulty) {
+		Load ("TopScene");
+		Run ("wait 0.1", "click StartButton", "wait 0.5", "click Stage" + stage, "click SelectDifficulty/" + new string[] { "", "Easy", "Normal", "Hard" } [difficulty] + "/Button", "wait 1");
+		for (int i = 0; i < 1200 && (GameObject.Find ("MusicController") == null || !Music.IsPlaying ()); i++) {
+			Program.Frames (1);
+		}
+		Assert.True (Music.IsPlaying ());
+	}
+
+	/// <summary>
+	/// Answers each of the player's beats that answer picks, in time, until the song ends.
+	/// </summary>
+	protected void Play (Func<int, OnBeatAction, bool> answer) {
+		List<OnBeatAction> beats = Music.beatInfo.mMyBeatActionSequence;
+		int next = 0;
+		while (!Music.IsFinished ()) {
+			if (next < beats.Count && beats [next].mBeatTiming - Music.time < 0.02f) {
+				if (answer (next, beats [next])) {
+					Answer (beats [next].mPlayerAction);
+				}
+				next++;
+			} else {
+				Program.Frames (1);
+			}
+		}
+	}
+
+	protected void Answer (PlayerAction action) {
+		switch (action) {
+		case PlayerAction.Tap: Run ("tap 540 400"); break;
+		case PlayerAction.Right: Run ("flick 540 400 200 0"); break;
+		case PlayerAction.Left: Run ("flick 540 400 -200 0"); break;
+		case PlayerAction.Up: Run ("flick 540 400 0 200"); break;
+		case PlayerAction.Down: Run ("flick 540 400 0 -200"); break;
+		}
+	}
+}
