@@ -72,31 +72,38 @@ public class Host : IDisposable {
 		Assert.True (Music.IsPlaying ());
 	}
 
+	protected static OnBeatAction Beat (int index) {
+		return Music.beatInfo.mMyBeatActionSequence [index];
+	}
+
 	/// <summary>
-	/// Answers each of the player's beats that answer picks, in time, until the song ends.
+	/// Gives the beat's move, or another, offset seconds from its timing (the game takes the move
+	/// on the gesture's second frame).
 	/// </summary>
-	protected void Play (Func<int, OnBeatAction, bool> answer) {
-		List<OnBeatAction> beats = Music.beatInfo.mMyBeatActionSequence;
-		int next = 0;
+	protected void Answer (int beat, float offset, PlayerAction action) {
+		while (Music.time < Beat (beat).mBeatTiming + offset - Program.FrameTime) {
+			Program.Frames (1);
+		}
+		Run (Gesture (action));
+	}
+
+	protected void Answer (int beat, float offset) {
+		Answer (beat, offset, Beat (beat).mPlayerAction);
+	}
+
+	protected void PlayToEnd () {
 		while (!Music.IsFinished ()) {
-			if (next < beats.Count && beats [next].mBeatTiming - Music.time < 0.02f) {
-				if (answer (next, beats [next])) {
-					Answer (beats [next].mPlayerAction);
-				}
-				next++;
-			} else {
-				Program.Frames (1);
-			}
+			Program.Frames (1);
 		}
 	}
 
-	protected void Answer (PlayerAction action) {
+	protected static string Gesture (PlayerAction action) {
 		switch (action) {
-		case PlayerAction.Tap: Run ("tap 540 400"); break;
-		case PlayerAction.Right: Run ("flick 540 400 200 0"); break;
-		case PlayerAction.Left: Run ("flick 540 400 -200 0"); break;
-		case PlayerAction.Up: Run ("flick 540 400 0 200"); break;
-		case PlayerAction.Down: Run ("flick 540 400 0 -200"); break;
+		case PlayerAction.Right: return "flick 540 400 200 0";
+		case PlayerAction.Left: return "flick 540 400 -200 0";
+		case PlayerAction.Up: return "flick 540 400 0 200";
+		case PlayerAction.Down: return "flick 540 400 0 -200";
+		default: return "tap 540 400";
 		}
 	}
 }
