@@ -38,6 +38,13 @@ public class Host : IDisposable {
 		get { return mOut.ToString (); }
 	}
 
+	/// <summary>
+	/// What was printed since Output had this length.
+	/// </summary>
+	protected string Since (int mark) {
+		return Output.Substring (mark);
+	}
+
 	protected void Load (string scene) {
 		Program.Load (scene);
 	}
@@ -65,7 +72,11 @@ public class Host : IDisposable {
 	/// </summary>
 	protected void StartBattle (int stage, int difficulty) {
 		Load ("TopScene");
-		Run ("wait 0.1", "click StartButton", "wait 0.5", "click Stage" + stage, "click SelectDifficulty/" + new string[] { "", "Easy", "Normal", "Hard" } [difficulty] + "/Button", "wait 1");
+		EnterBattle (stage, difficulty);
+	}
+
+	protected void EnterBattle (int stage, int difficulty) {
+		Run ("click StartButton", "wait 0.5", "click Stage" + stage, "click SelectDifficulty/" + new string[] { "", "Easy", "Normal", "Hard" } [difficulty] + "/Button", "wait 1");
 		for (int i = 0; i < 1200 && (GameObject.Find ("MusicController") == null || !Music.IsPlaying ()); i++) {
 			Program.Frames (1);
 		}
