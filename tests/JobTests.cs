@@ -169,9 +169,11 @@ public class JobTests : Host {
 	public void ResultButtonReturnsToStageSelect () {
 		StartBattle (1, 1);
 		PlayToEnd ();
-		Run ("wait 8", "click ResultPanel/BattleResult/Button", "wait 1");
-		Assert.DoesNotContain ("[ads] interstitial YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID shown", Output);
-		Assert.Contains ("[scene] TopScene loaded", Output);
+		Run ("wait 8");
+		int mark = Output.Length;
+		Run ("click ResultPanel/BattleResult/Button", "wait 1");
+		Assert.DoesNotContain ("[ads] interstitial", Since (mark));
+		Assert.Contains ("[scene] TopScene loaded", Since (mark));
 		Assert.Equal (5000f, GameObject.Find ("TopPanel").transform.localPosition.x);
 		Assert.True (Find<AudioSource> ("BGMPlayer").isPlaying);
 	}
