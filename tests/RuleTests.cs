@@ -168,4 +168,30 @@ public class RuleTests : Host {
 		Assert.True (second.isPlaying);
 		Assert.False (first.isPlaying);
 	}
+
+	private static Transform Cue (Func<Transform, bool> match) {
+		Transform panel = GameObject.Find ("MainGuiPanel").transform;
+		for (int i = 0; i < panel.childCount; i++) {
+			if (match (panel.GetChild (i))) {
+				return panel.GetChild (i);
+			}
+		}
+		return null;
+	}
+
+	[Fact]
+	public void HardCuesHideTheirMoveUntilArrivalAndSpin () {
+		PlayerPrefs.SetInt ("Open_1_3", 1);
+		StartBattle (1, 3);
+		while (Music.time < 8f) {
+			Program.Frames (1);
+		}
+		Transform question = Cue (c => c.FindChild ("Image").GetComponent<Image> ().sprite.name == "SpriteQuestion");
+		Run ("wait 0.45");
+		Assert.Equal ("Sprite" + Beat (5).mPlayerAction, question.FindChild ("Image").GetComponent<Image> ().sprite.name);
+		while (Music.time < 13f) {
+			Program.Frames (1);
+		}
+		Assert.NotNull (Cue (c => Math.Abs (c.rotation.w) < 0.99f));
+	}
 }
