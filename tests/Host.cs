@@ -108,6 +108,14 @@ public class Host : IDisposable {
 		}
 	}
 
+	/// <summary>
+	/// Plays on to the end of the song and waits for the result's count-up.
+	/// </summary>
+	protected void PlayToResult () {
+		PlayToEnd ();
+		Run ("wait 8");
+	}
+
 	protected static string Gesture (PlayerAction action) {
 		switch (action) {
 		case PlayerAction.Right: return "flick 540 400 200 0";

@@ -150,8 +150,7 @@ public class JobTests : Host {
 		for (int i = 0; i < 28; i++) {
 			Answer (i, 0f);
 		}
-		PlayToEnd ();
-		Run ("wait 8");
+		PlayToResult ();
 		Assert.Contains ("[analytics] Stage1_1_Clear", Output);
 		Assert.Equal (1400, PlayerPrefs.GetInt ("HighScore_1_1"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("Open_2"));
@@ -168,8 +167,7 @@ public class JobTests : Host {
 	[Fact]
 	public void ResultButtonReturnsToStageSelect () {
 		StartBattle (1, 1);
-		PlayToEnd ();
-		Run ("wait 8");
+		PlayToResult ();
 		int mark = Output.Length;
 		Run ("click ResultPanel/BattleResult/Button", "wait 1");
 		Assert.DoesNotContain ("[ads] interstitial", Since (mark));

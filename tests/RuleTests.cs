@@ -99,8 +99,7 @@ public class RuleTests : Host {
 	[Fact]
 	public void FailingUnlocksNothingAndSavesNoScore () {
 		StartBattle (1, 1);
-		PlayToEnd ();
-		Run ("wait 8");
+		PlayToResult ();
 		Assert.Contains ("[analytics] Stage1_1_Failed", Output);
 		Assert.NotNull (GameObject.Find ("ResultStampFailed"));
 		Assert.Null (GameObject.Find ("ResultStampClear"));
@@ -115,8 +114,7 @@ public class RuleTests : Host {
 		Environment.SetEnvironmentVariable ("RANDOM_SEED", "2");
 		Scenes.Setup ();
 		StartBattle (1, 1);
-		PlayToEnd ();
-		Run ("wait 8");
+		PlayToResult ();
 		int mark = Output.Length;
 		Run ("click ResultPanel/BattleResult/Button", "wait 0.1");
 		Assert.Contains ("[ads] interstitial YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID shown and closed", Since (mark));
