@@ -36,10 +36,6 @@ namespace UnityEngine {
 			mGameObject.SendMessage (methodName);
 		}
 
-		public void SendMessage (string methodName, object value) {
-			mGameObject.SendMessage (methodName, value);
-		}
-
 		public ParticleSystem particleSystem {
 			get { return mGameObject.particleSystem; }
 		}
@@ -67,10 +63,6 @@ namespace UnityEngine {
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
-
-		public Transform parent {
-			get { return mParent; }
-		}
 
 		public int childCount {
 			get { return mChildren.Count; }

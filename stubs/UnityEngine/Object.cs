@@ -43,10 +43,6 @@ namespace UnityEngine {
 			return base.GetHashCode ();
 		}
 
-		public override string ToString () {
-			return name;
-		}
-
 		public static Object Instantiate (Object original) {
 			GameObject go = original as GameObject;
 			if (go == null) {

@@ -14,10 +14,6 @@ namespace UnityEngine {
 		public byte[] bytes {
 			get { return mBytes; }
 		}
-
-		public string text {
-			get { return Encoding.UTF8.GetString (mBytes); }
-		}
 	}
 
 	public class AudioClip : Object {

@@ -16,9 +16,6 @@ namespace UnityEngine {
 			return new Vector3 (v.x, v.y, 0f);
 		}
 
-		public static implicit operator Vector2 (Vector3 v) {
-			return new Vector2 (v.x, v.y);
-		}
 	}
 
 	public struct Vector3 {
@@ -26,7 +23,6 @@ namespace UnityEngine {
 		public float y;
 		public float z;
 
-		public Vector3 (float x, float y) : this (x, y, 0f) {}
 
 		public Vector3 (float x, float y, float z) {
 			this.x = x;
@@ -44,9 +40,7 @@ namespace UnityEngine {
 
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
-		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
 		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
