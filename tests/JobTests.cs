@@ -135,6 +135,7 @@ public class JobTests : Host {
 		Assert.True (Music.IsPlaying ());
 		Assert.InRange (Music.time, paused, paused + 0.2f);
 		Assert.Null (GameObject.Find ("PausePanel"));
+		Assert.Equal (Mode.Play, Find<BattleSceneMotionController> ("MotionController").mode);
 		Run ("back");
 		Assert.False (Music.IsPlaying ());
 		Run ("click ResumeButton", "wait 3.2", "background");

@@ -76,9 +76,10 @@ public class RuleTests : Host {
 		File.WriteAllText (Path.Combine (Engine.resourcesFolder, "BeatInfo/Part.txt"),
 			"ActionUnitSequence-Begin\nStart,My,2.0,1,4.0\nAction,My,2.0,Up,Rotation\nAction,My,2.5,Tap\nEnd,My,4.0\nActionUnitSequence-End\n");
 		try {
-			BeatInfo info = Read ("include,Part\n");
-			Assert.Single (info.mBeatBarSequence);
-			Assert.Equal (4f, info.mBeatBarMaxLength);
+			BeatInfo info = Read ("include,Part\nActionUnitSequence-Begin\nStart,Npc,4.0,1,6.0\nAction,Npc,4.0,Left\nEnd,Npc,6.0\nActionUnitSequence-End\n");
+			Assert.Equal (2, info.mBeatBarSequence.Count);
+			Assert.Single (info.mNpcBeatActionSequence);
+			Assert.Equal (6f, info.mBeatBarMaxLength);
 			Assert.Equal (PlayerAction.Up, info.mMyBeatActionSequence [0].mPlayerAction);
 			Assert.Equal (PlayerDifficultyAction.Rotation, info.mMyBeatActionSequence [0].mPlayerDifficultyAction);
 			Assert.Equal (PlayerDifficultyAction.None, info.mMyBeatActionSequence [1].mPlayerDifficultyAction);

@@ -44,6 +44,8 @@ public class StageRulesTests : Host {
 		Assert.False (stage.UpdateStageOpen ());
 		Assert.True (stage.UpdateOpen (2));
 		Assert.False (stage.UpdateOpen (2));
+		Assert.True (stage.stageOpen);
+		Assert.True (stage.normalOpen);
 		PlayerPrefs.SetInt ("Open_3", 1);
 		Assert.True (new Stage (3, "Waltz Stage", 1, 2, 3).stageOpen);
 		Assert.True (new Stage (3, "Waltz Stage", 1, 2, 3).normalOpen);

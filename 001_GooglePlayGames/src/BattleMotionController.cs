@@ -334,8 +334,6 @@ public class BattleMotionController : MonoBehaviour {
 			nAnimt.Play("Default");
 			nAnimt.SetInteger ("teachState", 1);
 			nAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actNpos = npc.transform.position;
 
 			// A new teach during a running one restarts the timer and puts the NPC back home
 			// first.
@@ -344,6 +342,8 @@ public class BattleMotionController : MonoBehaviour {
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 			}
+			//アクション状態のvec3を格納
+			actNpos = npc.transform.position;
 
 
 			isTeach = true;
@@ -353,14 +353,14 @@ public class BattleMotionController : MonoBehaviour {
 			nAnimt.Play("Default");
 			nAnimt.SetInteger ("teachState", 2);
 			nAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actNpos = npc.transform.position;
 
 			if (isTeach) 
 			{
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 			}
+			//アクション状態のvec3を格納
+			actNpos = npc.transform.position;
 			
 
 			isTeach = true;
@@ -370,14 +370,14 @@ public class BattleMotionController : MonoBehaviour {
 			nAnimt.Play("Default");
 			nAnimt.SetInteger ("teachState", 3);
 			nAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actNpos = npc.transform.position;
 
 			if (isTeach) 
 			{
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 			}
+			//アクション状態のvec3を格納
+			actNpos = npc.transform.position;
 
 
 			isTeach = true;
@@ -387,14 +387,14 @@ public class BattleMotionController : MonoBehaviour {
 			nAnimt.Play("Default");
 			nAnimt.SetInteger ("teachState", 4);
 			nAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actNpos = npc.transform.position;
 
 			if (isTeach) 
 			{
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 			}
+			//アクション状態のvec3を格納
+			actNpos = npc.transform.position;
 
 
 			isTeach = true;
@@ -404,14 +404,14 @@ public class BattleMotionController : MonoBehaviour {
 			nAnimt.Play("Default");
 			nAnimt.SetInteger ("teachState", 5);
 			nAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actNpos = npc.transform.position;
 
 			if (isTeach) 
 			{
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 			}
+			//アクション状態のvec3を格納
+			actNpos = npc.transform.position;
 
 
 			isTeach = true;
@@ -436,8 +436,6 @@ public class BattleMotionController : MonoBehaviour {
 			pAnimt.Play("Default");
 			pAnimt.SetInteger ("animState", 1);
 			pAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actPpos = player.transform.position;
 
 			// A new action during a running one restarts the timer and puts the player back home
 			// first.
@@ -446,6 +444,8 @@ public class BattleMotionController : MonoBehaviour {
 				actionTimer = TIMER;
 				player.transform.position = defPPos;
 			}
+			//アクション状態のvec3を格納
+			actPpos = player.transform.position;
 
 			isAction = true;
 			break;
@@ -454,14 +454,14 @@ public class BattleMotionController : MonoBehaviour {
 			pAnimt.Play("Default");
 			pAnimt.SetInteger ("animState", 2);
 			pAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actPpos = player.transform.position;
 
 			if (isAction) 
 			{
 				actionTimer = TIMER;
 				player.transform.position = defPPos;
 			}
+			//アクション状態のvec3を格納
+			actPpos = player.transform.position;
 
 			isAction = true;
 			break;
@@ -470,14 +470,14 @@ public class BattleMotionController : MonoBehaviour {
 			pAnimt.Play("Default");
 			pAnimt.SetInteger ("animState", 3);
 			pAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actPpos = player.transform.position;
 
 			if (isAction) 
 			{
 				actionTimer = TIMER;
 				player.transform.position = defPPos;
 			}
+			//アクション状態のvec3を格納
+			actPpos = player.transform.position;
 
 			isAction = true;
 			break;
@@ -486,14 +486,14 @@ public class BattleMotionController : MonoBehaviour {
 			pAnimt.Play("Default");
 			pAnimt.SetInteger ("animState", 4);
 			pAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actPpos = player.transform.position;
 
 			if (isAction) 
 			{
 				actionTimer = TIMER;
 				player.transform.position = defPPos;
 			}
+			//アクション状態のvec3を格納
+			actPpos = player.transform.position;
 
 			isAction = true;
 			break;
@@ -502,14 +502,14 @@ public class BattleMotionController : MonoBehaviour {
 			pAnimt.Play("Default");
 			pAnimt.SetInteger ("animState", 5);
 			pAnimt.transform.localRotation = Quaternion.Euler(0, 180, 0);
-			//アクション状態のvec3を格納
-			actPpos = player.transform.position;
 
 			if (isAction) 
 			{
 				actionTimer = TIMER;
 				player.transform.position = defPPos;
 			}
+			//アクション状態のvec3を格納
+			actPpos = player.transform.position;
 
 			isAction = true;
 			break;

@@ -234,8 +234,8 @@ public class BattleResultPanel : MonoBehaviour {
 				achievementSlider.GetComponent<UnityEngine.UI.Slider>().value = num;
 
 				// mTmpClearCheck makes the clear sound and stamp fire once, even if 100 is reached
-				// on several frames.
-				if(!mTmpClearCheck && num == 100){
+				// on several frames; a score equal to the border reaches 100 but does not clear.
+				if(!mTmpClearCheck && mIsClear && num == 100){
 					mTmpClearCheck = true;
 					Singleton<SoundPlayer>.instance.playSE(SoundPlayer.SeName.Clear);
 

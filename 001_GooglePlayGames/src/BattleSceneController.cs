@@ -359,8 +359,9 @@ public class BattleSceneController : MonoBehaviour
 	}
 
 	public void ToPlay(){
-		// This sets the mode directly, bypassing ChangeMode, so ChangeModeToPlay and the motion
-		// controller's mode update do not run on this path.
+		// Resuming from pause sets the mode directly, so the music goes on instead of restarting
+		// in ChangeModeToPlay; the motion controller leaves Pause here too.
+		mMotionController.mode = Mode.Play;
 		mMode = Mode.Play;
 		mProcessTime = 0f;
 		mMusicController.Play();
@@ -488,6 +489,7 @@ public class BattleSceneController : MonoBehaviour
 		if (mAd != null) {
 			mAd.Destroy();
 		}
+		mAdInst.Destroy();
 
 		Singleton<SoundPlayer>.instance.playSE(SoundPlayer.SeName.Select);
 		

@@ -264,57 +264,57 @@ public class BattleSceneMotionController : MonoBehaviour {
 		nAnimt.Play("Default");
 		nAnimt.SetInteger("teachState",1);
 			nAnimt.transform.localRotation = Quaternion.Euler (0, 180, 0);
-			// Start point for this move, restored with y forced to 0.25 when the teach timer
-			// expires.
-			actNpos = npc.transform.position;
 			if(isTeach){
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 		}
+			// Start point for this move, restored with y forced to 0.25 when the teach timer
+			// expires.
+			actNpos = npc.transform.position;
 		isTeach = true;
 		break;
 		case PlayerAction.Right:
 		nAnimt.Play("Default");
 		nAnimt.SetInteger("teachState",2);
 			nAnimt.transform.localRotation = Quaternion.Euler (0, 180, 0);
-			actNpos = npc.transform.position;
 			if(isTeach){
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 		}
+			actNpos = npc.transform.position;
 		isTeach = true;
 		break;
 		case PlayerAction.Up:
 		nAnimt.Play("Default");
 		nAnimt.SetInteger("teachState",3);
 			nAnimt.transform.localRotation = Quaternion.Euler (0, 180, 0);
-			actNpos = npc.transform.position;
 			if(isTeach){
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 		}
+			actNpos = npc.transform.position;
 		isTeach = true;
 		break;
 		case PlayerAction.Down:
 		nAnimt.Play("Default");
 		nAnimt.SetInteger("teachState",4);
 			nAnimt.transform.localRotation = Quaternion.Euler (0, 180, 0);
-			actNpos = npc.transform.position;
 			if(isTeach){
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 		}
+			actNpos = npc.transform.position;
 		isTeach = true;
 		break;
 		case PlayerAction.Tap:
 		nAnimt.Play("Default");
 		nAnimt.SetInteger("teachState",5);
 			nAnimt.transform.localRotation = Quaternion.Euler (0, 180, 0);
-			actNpos = npc.transform.position;
 			if(isTeach){
 				teachTimer = TEACHTIMER;
 				npc.transform.position = defNPos;
 		}
+			actNpos = npc.transform.position;
 		isTeach = true;
 		break;
 		}
@@ -334,55 +334,55 @@ public class BattleSceneMotionController : MonoBehaviour {
 				pAnimt.Play("Default");
 				pAnimt.SetInteger("animState",1);
 				player.transform.localRotation = Quaternion.Euler (0, 180, 0);
-				actPpos = player.transform.position;
 				if(isAction){
 					actionTimer = TIMER;
 					player.transform.position = defPPos;
 				}
+				actPpos = player.transform.position;
 				isAction = true;
 				break;
 			case PlayerAction.Right:
 				pAnimt.Play("Default");
 				pAnimt.SetInteger("animState",2);
 				player.transform.localRotation = Quaternion.Euler (0, 180, 0);
-				actPpos = player.transform.position;
 				if(isAction){
 					actionTimer = TIMER;
 					player.transform.position = defPPos;
 				}
+				actPpos = player.transform.position;
 				isAction = true;
 				break;
 			case PlayerAction.Up:
 				pAnimt.Play("Default");
 				pAnimt.SetInteger("animState",3);
 				player.transform.localRotation = Quaternion.Euler (0, 180, 0);
-				actPpos = player.transform.position;
 				if(isAction){
 					actionTimer = TIMER;
 					player.transform.position = defPPos;
 				}
+				actPpos = player.transform.position;
 				isAction = true;
 				break;
 			case PlayerAction.Down:
 				pAnimt.Play("Default");
 				pAnimt.SetInteger("animState",4);
 				player.transform.localRotation = Quaternion.Euler (0, 180, 0);
-				actPpos = player.transform.position;
 				if(isAction){
 					actionTimer = TIMER;
 					player.transform.position = defPPos;
 				}
+				actPpos = player.transform.position;
 				isAction = true;
 				break;
 			case PlayerAction.Tap:
 				pAnimt.Play("Default");
 				pAnimt.SetInteger("animState",5);
 				player.transform.localRotation = Quaternion.Euler (0, 180, 0);
-				actPpos = player.transform.position;
 				if(isAction){
 					actionTimer = TIMER;
 					player.transform.position = defPPos;
 				}
+				actPpos = player.transform.position;
 				isAction = true;
 				break;
 			}

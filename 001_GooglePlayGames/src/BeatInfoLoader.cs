@@ -134,12 +134,11 @@ public class BeatInfoLoader
             {
                 // ビートアクションシーケンス終了
                 case "ActionUnitSequence-End":
-                // Each End line replaces the three lists instead of appending to them. With
-                // several sequences, included ones among them, only the last survives, while
-                // mBeatBarMaxLength keeps the largest value across all of them.
-                mBeatInfo.mBeatBarSequence = readBeatBarSequence;
-                mBeatInfo.mMyBeatActionSequence = readMyActionSequence;
-                mBeatInfo.mNpcBeatActionSequence = readNpcActionSequence;
+                // Each End line appends to the three lists, so several sequences, included ones
+                // among them, add up in file order.
+                mBeatInfo.mBeatBarSequence.AddRange(readBeatBarSequence);
+                mBeatInfo.mMyBeatActionSequence.AddRange(readMyActionSequence);
+                mBeatInfo.mNpcBeatActionSequence.AddRange(readNpcActionSequence);
                 return;
 
                 // 小節当たりの情報

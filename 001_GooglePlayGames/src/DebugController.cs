@@ -37,9 +37,9 @@ public class DebugController : MonoBehaviour {
 			float time = mMusicController.time;
 			int minute = (int)time / 60;
 			int second = (int)(time - minute * 60);
-			// Hundredths of a second, printed without padding, so 5 hundredths shows as ".5".
+			// Hundredths of a second, padded to two digits, so 5 hundredths shows as ".05".
 			int msecond = (int)(time % 1.0f * 100);
-			string timeStr = string.Format("{0:D2}", minute) + ":" + string.Format("{0:D2}", second) + "." + msecond;
+			string timeStr = string.Format("{0:D2}", minute) + ":" + string.Format("{0:D2}", second) + "." + string.Format("{0:D2}", msecond);
 			GameObject.Find ("DebugMusicTimeText").GetComponent<UnityEngine.UI.Text> ().text
 				= "Time : " + timeStr;
 			GameObject.Find ("DebugMusicPlayerText").GetComponent<UnityEngine.UI.Text> ().text

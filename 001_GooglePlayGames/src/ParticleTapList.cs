@@ -113,9 +113,8 @@ public class ParticleTap {
 	/// <returns><c>true</c>, if update was previoused, <c>false</c> otherwise.</returns>
 	public bool Update() {
 		if(mMode == Mode.Auto) {
-			// This uses fixedDeltaTime, not the frame time, so the 0.1 s linger scales with the
-			// physics step.
-			mLifeTime -= Time.fixedDeltaTime;
+			// Counts down the frame time, so the linger lasts 0.1 s at any frame rate.
+			mLifeTime -= Time.deltaTime;
 			if(mLifeTime < 0.0f) {
 				mMode = Mode.End;
 			}

@@ -200,6 +200,7 @@ public class Stage
 				string key = GetPlayerPrefsStageOpenKey ();
 				if (!PlayerPrefs.HasKey (key)) {
 						PlayerPrefs.SetInt (key, 1);
+						mStageOpenFlag = true;
 						return true;
 				}
 				return false;
@@ -229,6 +230,17 @@ public class Stage
 				string key = GetPlayerPrefsOpenKey (difficulty);
 				if (!PlayerPrefs.HasKey (key)) {
 						PlayerPrefs.SetInt (key, 1);
+						switch (difficulty) {
+						case 1:
+								mEasyOpenFlag = true;
+								break;
+						case 2:
+								mNormalOpenFlag = true;
+								break;
+						case 3:
+								mHardOpenFlag = true;
+								break;
+						}
 						return true;
 				}
 				return false;
