@@ -257,7 +257,7 @@ public class BattleMotionController : MonoBehaviour {
 
 	//プレイヤーのリミット時間制御メソッド
 	void CountTimer(){
-		actionTimer -= 1f * Time.deltaTime;
+		actionTimer -= Time.deltaTime;
 		if (actionTimer <= 0f) 
 		{
 			pAnimt.SetInteger ("animState", 0);
@@ -272,7 +272,7 @@ public class BattleMotionController : MonoBehaviour {
 	}
 
 	void CountTeachTimer(){
-		teachTimer -= 1f * Time.deltaTime;
+		teachTimer -= Time.deltaTime;
 		if (teachTimer <= 0f) 
 		{
 			nAnimt.SetInteger ("teachState", 0);

@@ -212,8 +212,7 @@ public class BattleSceneMotionController : MonoBehaviour {
 	
 	void CountTimer()
 	{
-		float delta = Time.deltaTime * 1;
-		actionTimer -= delta;
+		actionTimer -= Time.deltaTime;
 		
 		// When the move time runs out the animator returns to state 0 and the player is placed at
 		// the move's start point pinned to height 0.25.
@@ -228,8 +227,7 @@ public class BattleSceneMotionController : MonoBehaviour {
 	}
 	void CountTeachTimer()
 	{
-		float delta = Time.deltaTime * 1;
-		teachTimer -= delta;
+		teachTimer -= Time.deltaTime;
 		
 		if(teachTimer <= 0f){
 			nAnimt.SetInteger("teachState", 0);
