@@ -3,7 +3,7 @@ using GoogleMobileAds;
 
 
 public class GoogleMobileAdsBannerClient : BaseAdvertisementClient {
-	protected BannerView  adListener { get ; set ; }
+	protected BannerView  bannerView { get ; set ; }
 	public override void Request()
 	{
 		BaseAdvertiseUnitId adUnitId = new GoogleMobileAdsIBannerAdvertiseUnitId();
@@ -14,8 +14,8 @@ public class GoogleMobileAdsBannerClient : BaseAdvertisementClient {
 
 		// Each Request creates a new standard-size banner at the bottom of the screen and starts
 		// loading it.
-		adListener = new BannerView( adUnitIdString, AdSize.Banner, AdPosition.Bottom ) ;
-		adListener.LoadAd( request ) ;
+		bannerView = new BannerView( adUnitIdString, AdSize.Banner, AdPosition.Bottom ) ;
+		bannerView.LoadAd( request ) ;
 
 	}
     /// <summary>
@@ -23,25 +23,25 @@ public class GoogleMobileAdsBannerClient : BaseAdvertisementClient {
     /// </summary>
     public override void Show()
     {
-        if (adListener != null)
+        if (bannerView != null)
         {
-            adListener.Show();
+            bannerView.Show();
         }
     }
     public override void Destroy()
     {
-        if (adListener != null)
+        if (bannerView != null)
         {
             // The banner is hidden first, then destroyed.
-            adListener.Hide();
-            adListener.Destroy();
+            bannerView.Hide();
+            bannerView.Destroy();
         }
     }
     public override void Hide()
     {
-        if (adListener != null)
+        if (bannerView != null)
         {
-            adListener.Hide();
+            bannerView.Hide();
         }
     }
 

@@ -4,7 +4,7 @@ using GoogleMobileAds.Api ;
 using System;
 
 public class GoogleMobileAdsInterstitialClient : BaseAdvertisementClient {
-	protected InterstitialAd  adListener { get ; set ; }
+	protected InterstitialAd  interstitialAd { get ; set ; }
 	public override void Request()
 	{
 		BaseAdvertiseUnitId adUnitId = new GoogleMobileAdsInterstitialAdvertiseUnitId();
@@ -20,20 +20,20 @@ public class GoogleMobileAdsInterstitialClient : BaseAdvertisementClient {
 
 
 		// The events are hooked before LoadAd so that a load, a failure or a close is not missed.
-		adListener = new InterstitialAd(adUnitIdString);
-		adListener.AdLoaded += new EventHandler< EventArgs> (handler.OnLoaded) ;
-		adListener.AdFailedToLoad += new EventHandler< AdFailedToLoadEventArgs> (handler.OnLoadedFaild) ;
-		adListener.AdClosed += new EventHandler< EventArgs> (handler.OnClosed) ;
-		adListener.LoadAd( request );
+		interstitialAd = new InterstitialAd(adUnitIdString);
+		interstitialAd.AdLoaded += new EventHandler< EventArgs> (handler.OnLoaded) ;
+		interstitialAd.AdFailedToLoad += new EventHandler< AdFailedToLoadEventArgs> (handler.OnLoadedFaild) ;
+		interstitialAd.AdClosed += new EventHandler< EventArgs> (handler.OnClosed) ;
+		interstitialAd.LoadAd( request );
     }
     /// <summary>
     /// Shows the ad only after loading has finished; earlier calls are dropped.
     /// </summary>
     public override void Show()
     {
-        if (adListener.IsLoaded())
+        if (interstitialAd.IsLoaded())
         {
-            adListener.Show();
+            interstitialAd.Show();
         }
     }
 }
