@@ -182,7 +182,7 @@ public class BeatInfoLoader
                 act_action.mBeatTiming = float.Parse(parameters[2]);
 
                 // The fifth column is optional. Lines with four columns get None.
-                if (parameters.Length >= 5 && parameters.Length > 0)
+                if (parameters.Length >= 5)
                 {
                     act_action.mPlayerDifficultyAction = (PlayerDifficultyAction)Enum.Parse(typeof(PlayerDifficultyAction), parameters[4]);
                 } else
